@@ -33,6 +33,7 @@ public class AdsController : MonoBehaviour {
 		}else
 		if(GameObject.Find("eyeBot") == null && GameObject.Find("SentryGun") == null && GameObject.Find("mAssaultTroop") == null){
 			adMobUIManager.OnGameAd();
+			Cam.gameState = "victory";
 			Application.LoadLevel(2);
 		}else{
 			

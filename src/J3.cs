@@ -82,7 +82,7 @@ public class J3 : MonoBehaviour {
 				} else if ( move.joystickAxis.y > 0 ) {
 					up = true;
 				}
-			} else if (move.joystickAxis.x > 0) {
+			} else if (move.joystickAxis.x >= 0) {
 				if (Mathf.Abs(move.joystickAxis.x)>Mathf.Abs(move.joystickAxis.y)) {
 					right = true;
 				} else if( move.joystickAxis.y < 0){
@@ -359,6 +359,7 @@ public class J3 : MonoBehaviour {
 		RestrictValues (ref ammo, ammoMax);
 		RestrictValues (ref missleAmmo, missleAmmoMax);
 		RestrictValues (ref health, healthMax);
+		if (health < 1) DestroyJ3 ();
 		if (Input.GetKeyDown("escape")) {
 			if (Cam.gameState == "mainMenu") {
 				Application.Quit();
