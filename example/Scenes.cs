@@ -160,7 +160,7 @@ public static class Scenes {
 		gun.lockOn = lockOn;
 		gun.explosion = explosion;
 		Transform head = sentry.transform.Find ("lookAtMesh");
-		head.localPosition = new Vector3 (0, 1, 0);
+		head.localPosition = new Vector3 (0, 3, 0);
 		Make ("bulletSpawnR", Make ("gunRBarrel", Make ("gunR", head, 0.5f, 0, 0).transform, 0, 0, 0).transform, 0, 0, 1.6f);
 		GameObject gunL = Make ("gunL", head, -0.5f, 0, 0);
 		Add<AudioSource> (gunL);
