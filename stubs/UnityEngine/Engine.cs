@@ -54,9 +54,12 @@ namespace UnityEngine {
 			Broadcast ("LateUpdate");
 			Renderer.UpdateVisibility ();
 			Broadcast ("OnGUI");
-			foreach (Camera cam in All<Camera> ())
-				if (cam.enabled) foreach (MonoBehaviour b in cam.gameObject.components.FindAll (c => c is MonoBehaviour).ConvertAll (c => (MonoBehaviour)c))
-					if (Live (b)) Send (b, "OnRenderImage", new RenderTexture (), new RenderTexture ());
+			foreach (Camera cam in All<Camera> ()) {
+				if (!cam.enabled) continue;
+				RenderTexture source = new RenderTexture (), destination = new RenderTexture ();
+				foreach (Component c in cam.gameObject.components.ToArray ())
+					if (c is MonoBehaviour && Live ((MonoBehaviour)c)) Send ((MonoBehaviour)c, "OnRenderImage", source, destination);
+			}
 			DestroyDue ();
 			if (pendingLevel >= 0) LoadLevelNow ();
 			Input.EndFrame ();

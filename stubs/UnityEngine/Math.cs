@@ -65,8 +65,14 @@ namespace UnityEngine {
 					ey = (float)Math.Atan2 (2 * (x * z + w * y), 1 - 2 * (x * x + y * y)) * Mathf.Rad2Deg;
 					ez = (float)Math.Atan2 (2 * (x * y + w * z), 1 - 2 * (x * x + z * z)) * Mathf.Rad2Deg;
 				}
-				return new Vector3 (Mathf.Repeat (ex, 360), Mathf.Repeat (ey, 360), Mathf.Repeat (ez, 360));
+				return new Vector3 (Degrees (ex), Degrees (ey), Degrees (ez));
 			}
+		}
+
+		// 0..360, with rounding noise around 0 kept at 0.
+		static float Degrees (float angle) {
+			float d = Mathf.Repeat (angle, 360);
+			return d > 359.999f ? 0 : d;
 		}
 
 		public static Quaternion Inverse (Quaternion q) { return new Quaternion (-q.x, -q.y, -q.z, q.w); }
