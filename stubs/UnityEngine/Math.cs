@@ -23,9 +23,9 @@ namespace UnityEngine {
 		public static Vector3 operator * (Vector3 a, float d) { return new Vector3 (a.x * d, a.y * d, a.z * d); }
 		public static Vector3 operator * (float d, Vector3 a) { return a * d; }
 		public static Vector3 operator / (Vector3 a, float d) { return new Vector3 (a.x / d, a.y / d, a.z / d); }
-		public static float Dot (Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
-		public static Vector3 Cross (Vector3 a, Vector3 b) { return new Vector3 (a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x); }
-		public static Vector3 Scale (Vector3 a, Vector3 b) { return new Vector3 (a.x * b.x, a.y * b.y, a.z * b.z); }
+		internal static float Dot (Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
+		internal static Vector3 Cross (Vector3 a, Vector3 b) { return new Vector3 (a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x); }
+		internal static Vector3 Scale (Vector3 a, Vector3 b) { return new Vector3 (a.x * b.x, a.y * b.y, a.z * b.z); }
 		public static float Distance (Vector3 a, Vector3 b) { return (a - b).magnitude; }
 		public static Vector3 Lerp (Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01 (t); return a + (b - a) * t; }
 		public static float Angle (Vector3 from, Vector3 to) {
@@ -50,8 +50,7 @@ namespace UnityEngine {
 		public static Quaternion Euler (float x, float y, float z) {
 			return Axis (y, 0, 1, 0) * Axis (x, 1, 0, 0) * Axis (z, 0, 0, 1);
 		}
-		public static Quaternion Euler (Vector3 e) { return Euler (e.x, e.y, e.z); }
-
+		
 		public Vector3 eulerAngles {
 			get {
 				float m12 = 2 * (y * z - w * x);
@@ -75,7 +74,7 @@ namespace UnityEngine {
 			return d > 359.999f ? 0 : d;
 		}
 
-		public static Quaternion Inverse (Quaternion q) { return new Quaternion (-q.x, -q.y, -q.z, q.w); }
+		internal static Quaternion Inverse (Quaternion q) { return new Quaternion (-q.x, -q.y, -q.z, q.w); }
 
 		public static Quaternion LookRotation (Vector3 forward) { return LookRotation (forward, Vector3.up); }
 		public static Quaternion LookRotation (Vector3 forward, Vector3 upwards) {
@@ -139,9 +138,9 @@ namespace UnityEngine {
 		public const float Rad2Deg = (float)(180 / Math.PI);
 		public static float Abs (float f) { return Math.Abs (f); }
 		public static float Clamp (float v, float min, float max) { return v < min ? min : v > max ? max : v; }
-		public static float Clamp01 (float v) { return Clamp (v, 0, 1); }
+		internal static float Clamp01 (float v) { return Clamp (v, 0, 1); }
 		public static float Lerp (float a, float b, float t) { return a + (b - a) * Clamp01 (t); }
-		public static float Repeat (float t, float length) { return t - (float)Math.Floor (t / length) * length; }
+		internal static float Repeat (float t, float length) { return t - (float)Math.Floor (t / length) * length; }
 		public static float LerpAngle (float a, float b, float t) {
 			float d = Repeat (b - a, 360);
 			if (d > 180) d -= 360;
@@ -159,7 +158,7 @@ namespace UnityEngine {
 	public struct Rect {
 		public float x, y, width, height;
 		public Rect (float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
-		public bool Contains (Vector3 p) { return p.x >= x && p.x < x + width && p.y >= y && p.y < y + height; }
+		internal bool Contains (Vector3 p) { return p.x >= x && p.x < x + width && p.y >= y && p.y < y + height; }
 	}
 
 	public struct Color {

@@ -166,7 +166,6 @@ namespace UnityEngine {
 		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
 
 		public Vector3 localPosition { get { return localPos; } set { localPos = value; } }
-		public Quaternion localRotation { get { return localRot; } set { localRot = value; } }
 
 		Vector3 TransformPoint (Vector3 p) {
 			Vector3 local = localPos + localRot * Vector3.Scale (localScale, p);
@@ -189,8 +188,8 @@ namespace UnityEngine {
 			set { localRot = parentTransform == null ? value : Quaternion.Inverse (parentTransform.rotation) * value; }
 		}
 
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler (value); } }
-		public Vector3 localEulerAngles { get { return localRot.eulerAngles; } set { localRot = Quaternion.Euler (value); } }
+		public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
+		public Vector3 localEulerAngles { get { return localRot.eulerAngles; } set { localRot = Quaternion.Euler (value.x, value.y, value.z); } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
 

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine {
 	public class Camera : Behaviour {
-		public float fieldOfView = 60;
+		internal float fieldOfView = 60;
 
 		public static Camera main {
 			get {
