@@ -30,8 +30,8 @@ namespace UnityEngine {
 		// Host member: the components of type T on active objects, in the order the objects were made.
 		public static List<T> All<T> () where T : Component {
 			List<T> list = new List<T> ();
-			foreach (GameObject go in objects.ToArray ())
-				if (go.activeInHierarchy) foreach (Component c in go.components.ToArray ()) if (c is T && !c.destroyed) list.Add ((T)c);
+			foreach (GameObject go in objects)
+				if (go.activeInHierarchy) foreach (Component c in go.components) if (c is T && !c.destroyed) list.Add ((T)c);
 			return list;
 		}
 
@@ -54,12 +54,8 @@ namespace UnityEngine {
 			Broadcast ("LateUpdate");
 			Renderer.UpdateVisibility ();
 			Broadcast ("OnGUI");
-			foreach (Camera cam in All<Camera> ()) {
-				if (!cam.enabled) continue;
-				RenderTexture source = new RenderTexture (), destination = new RenderTexture ();
-				foreach (Component c in cam.gameObject.components.ToArray ())
-					if (c is MonoBehaviour && Live ((MonoBehaviour)c)) Send ((MonoBehaviour)c, "OnRenderImage", source, destination);
-			}
+			foreach (Camera cam in All<Camera> ())
+				if (cam.enabled) SendToObject (cam.gameObject, "OnRenderImage", new RenderTexture (), new RenderTexture ());
 			DestroyDue ();
 			if (pendingLevel >= 0) LoadLevelNow ();
 			Input.EndFrame ();
