@@ -196,9 +196,9 @@ public class J3 : MonoBehaviour {
 			// fires roughly ten shots per second.
 			fireRate += 1.0f * (Time.deltaTime * 10);
 			if (fireRate > 1.0f && ammo > 0) {
-				// Bullets are spawned only while some enemy is listed, because the homing check
-				// below indexes the list.
-				if (enemys.Count > 0){
+				// Bullets are spawned only while the current target is listed, because the homing
+				// check below indexes the list with it.
+				if (currentTarget < enemys.Count){
 					ammo--;
 					GameObject bulletAlive = (GameObject)Instantiate (bullet, GameObject.Find ("j3BulletSpawn").transform.position, GameObject.Find ("j3BulletSpawn").transform.rotation);				
 					bulletAlive.tag = "bullet";
@@ -218,7 +218,7 @@ public class J3 : MonoBehaviour {
 	}
 	
 	void FireHomingMissles () {
-		if (enemys.Count > 0) {
+		if (currentTarget < enemys.Count) {
 			
 			if (Input.GetMouseButtonDown (1) && Vector3.Distance (transform.position, enemys[currentTarget].transform.position ) < 30.0f && missleAmmo > 0) {
 				// One press spends 2 missiles and fires a pair, so with 1 missile left the count

@@ -197,6 +197,19 @@ public class PlayerTests {
 		Play.Get<EyeBot> ("eyeBot").enabled = false;
 		Play.Get<SentryGun> ("SentryGun").enabled = false;
 		Play.Get<soldierController> ("mAssaultTroop").enabled = false;
+		// The current target, the last entry, leaves the list as a dying soldier does: no shot until f brings it back in.
+		J3.SetCurrentTarget (2);
+		J3.GetEnemyList ().RemoveAt (2);
+		int ammo = Play.Hero.GetAmmo ();
+		Play.Run (30);
+		Input.Press ("mouse 1");
+		Play.Run (1);
+		Input.Release ("mouse 1");
+		Assert.Equal (new[] { ammo, 10, 0 }, new[] { Play.Hero.GetAmmo (), Play.Hero.GetMissleAmmo (), Engine.errors });
+		Input.Press ("f");
+		Play.Run (30);
+		Input.Release ("f");
+		Assert.InRange (Play.Hero.GetAmmo (), ammo - 6, ammo - 3);
 		Play.Run (1500);
 		Assert.Equal (0, Play.Hero.GetAmmo ());
 		Play.Run (310);
