@@ -97,8 +97,6 @@ public static class Scenes {
 		Add<Bullet> (bullet);
 		Box (bullet, Vector3.zero, new Vector3 (0.2f, 0.2f, 0.2f), true);
 		GameObject missle = Make ("missle", null, 0, 0, 0);
-		// J3's own fire: the pair of missiles passes through each other as J3's bullets do.
-		missle.tag = "bullet";
 		Add<AudioSource> (missle);
 		Add<Missle> (missle).explosion = explosion;
 		Box (missle, Vector3.zero, new Vector3 (0.3f, 0.3f, 0.3f), true);
@@ -197,6 +195,8 @@ public static class Scenes {
 		Add<Renderer> (go);
 		Add<Animation> (go);
 		Box (go, new Vector3 (0, 1.5f, 0), new Vector3 (2, 5, 2), false);
+		// The Rigidbody that lets bullets and missiles reach it; no gravity, so it stays where it is placed.
+		Add<Rigidbody> (go).useGravity = false;
 		GameObject head = Make ("lookAtMesh", go.transform, 0, 0, 0);
 		Add<Renderer> (head);
 		Add<AudioSource> (head);

@@ -42,6 +42,8 @@ public class EnemyTests {
 	[Fact]
 	public void SentryGunShootsPairsAndDiesOfBullets () {
 		Play.StartGame ();
+		Play.Get<EyeBot> ("eyeBot").enabled = false;
+		Play.Get<soldierController> ("mAssaultTroop").enabled = false;
 		GameObject sentry = GameObject.Find ("SentryGun");
 		Transform head = sentry.transform.Find ("lookAtMesh");
 		Vector3 aim = GameObject.Find ("J3.Mesh").transform.position + new Vector3 (0, 3, 0);
@@ -52,6 +54,8 @@ public class EnemyTests {
 			Assert.True (Vector3.Angle (aim - shot.transform.position, shot.transform.forward) < 1);
 		Assert.True (Vector3.Angle (GameObject.Find ("J3").transform.position - head.position, head.forward) < 20);
 		Assert.True (sentry.audio.isPlaying);
+		Play.Run (60);
+		Assert.True (Play.Hero.GetHealth () < 200);
 		FireAt (1);
 		RunWhile (sentry);
 		Assert.False (sentry);

@@ -119,7 +119,8 @@ public class PlayerTests {
 		Play.StartGame ();
 		int frames = 0;
 		while (Play.Hero.GetHealth () == 200) { Play.Run (1); frames++; }
-		Assert.Equal (199, Play.Hero.GetHealth ());
+		// One health a bullet: the sentry's pair may reach J3 in the same frame.
+		Assert.InRange (Play.Hero.GetHealth (), 198, 199);
 		while (GameObject.Find ("J3") && frames++ < 3000) Play.Run (1);
 		Play.Run (2);
 		Assert.Equal ("gameOver", Cam.gameState);

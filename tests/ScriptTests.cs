@@ -134,6 +134,7 @@ public class ScriptTests {
 		script.leaf = Thing ("leaf", new Vector3 (0, 5, 0)).AddComponent<ParticleEmitter> ();
 		GameObject walker = Thing ("walker", new Vector3 (3, 0, 0));
 		walker.AddComponent<Collider> ();
+		walker.AddComponent<Rigidbody> ().useGravity = false;
 		Play.Run (1);
 		Assert.False (emitter.emit);
 		walker.transform.position = Vector3.zero;

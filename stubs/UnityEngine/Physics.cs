@@ -91,11 +91,12 @@ namespace UnityEngine {
 				}
 			contacts = nowContacts;
 
+			// As in Unity, a trigger pair counts only when one of the two objects has a Rigidbody.
 			HashSet<Tuple<Collider, Collider>> nowTriggers = new HashSet<Tuple<Collider, Collider>> ();
 			for (int i = 0; i < colliders.Count; i++)
 				for (int j = i + 1; j < colliders.Count; j++) {
 					Collider a = colliders[i], b = colliders[j];
-					if ((a.isTrigger || b.isTrigger) && a.gameObject != b.gameObject && a.Overlaps (b, Vector3.zero))
+					if ((a.isTrigger || b.isTrigger) && (a.rigidbody != null || b.rigidbody != null) && a.gameObject != b.gameObject && a.Overlaps (b, Vector3.zero))
 						nowTriggers.Add (Tuple.Create (a, b));
 				}
 			foreach (Tuple<Collider, Collider> p in nowTriggers)
