@@ -16,8 +16,8 @@ public class AdsController : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// The result is checked every frame, not only when health or enemies change.
-		WinCondition();
+		// The result is checked every frame while J3 exists, not only when health or enemies change.
+		if (GameObject.Find("J3") != null) WinCondition();
 	}
 
 

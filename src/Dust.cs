@@ -7,7 +7,8 @@ public class Dust : MonoBehaviour {
 	/// </summary>
 	public ParticleEmitter leaf;
 	private void OnTriggerEnter(Collider other){
-		// Starting by name lets StopCoroutine("DustShow") cancel a running burst.
+		// A new entry cancels a running burst, so the three seconds count from the last entry.
+		StopCoroutine("DustShow");
 		StartCoroutine("DustShow");
 	}
 	

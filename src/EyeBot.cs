@@ -92,6 +92,8 @@ public class EyeBot : MonoBehaviour {
 								state = "patrol";
 							}
 						}
+					} else {
+						state = "patrol";
 					}
 				}
 			} else {

@@ -101,9 +101,8 @@ public class J3 : MonoBehaviour {
 	}
 	
 	void Movement () {
-		// Joined with ||, so movement stops only when J3 is dying and the game is in victory at
-		// the same time.
-		if (state != "die" || Cam.gameState != "victory") {
+		// Movement stops once J3 is dying or the game is in victory.
+		if (state != "die" && Cam.gameState != "victory") {
 			//Jump 
 			if (airborne == false  && Input.GetKey ("space")) {
 				airborne = true;
@@ -338,7 +337,7 @@ public class J3 : MonoBehaviour {
 	
 	void Stomp () {
 		if (up == true || down == true || left == true || right == true ) {
-			audio.Play ();
+			if (audio.isPlaying == false) audio.Play ();
 			
 		}else if (up == false ||down == false || left == false || right == false) {
 			audio.Stop ();

@@ -66,14 +66,14 @@ public class Missle : MonoBehaviour {
 			Instantiate (explosion, transform.position, transform.rotation);
 			Destroy (gameObject);
 			if (other.tag == "eyeBot") {
-				// The damage goes to the assigned target, not to the collider that was hit.
-				theTarget.GetComponent<EyeBot>().MissleDamage();
+				// The damage goes to the enemy whose collider was hit, which need not be the target.
+				other.GetComponent<EyeBot>().MissleDamage();
 			}
 			else if (other.tag == "sentryGun") {
-				theTarget.GetComponent<SentryGun>().MissleDamage();
+				other.GetComponent<SentryGun>().MissleDamage();
 			}
 			else if (other.tag == "soldier") {
-				theTarget.GetComponent<soldierController>().MissleDamage();
+				other.GetComponent<soldierController>().MissleDamage();
 			}
 		}
 	}

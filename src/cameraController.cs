@@ -98,7 +98,7 @@ public class cameraController : MonoBehaviour
 		Vector3 tar2 = ((target.position - transform.position).normalized);
 		float currentRot = transform.eulerAngles.y;
 
-		tar1 -= (currentRot * tar2);
+		tar1 -= (distance * tar2);
 		Debug.DrawLine(target.position, tar1, Color.red);
 
 		RaycastHit hit;

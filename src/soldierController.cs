@@ -297,6 +297,10 @@ public class soldierController : MonoBehaviour
                             state = "patrol";
                         }
                     }
+                    else
+                    {
+                        state = "patrol";
+                    }
                 }
             }
 

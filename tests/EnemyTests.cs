@@ -112,9 +112,10 @@ public class EnemyTests {
 		Play.StartGame ();
 		sentry = GameObject.Find ("SentryGun");
 		troop = GameObject.Find ("mAssaultTroop");
+		// Each missile has the other enemy as its target: the one it hits takes the damage.
 		foreach (GameObject enemy in new[] { sentry, troop }) {
 			GameObject missle = (GameObject)Object.Instantiate (Play.Hero.missle, enemy.transform.position, Quaternion.identity);
-			missle.GetComponent<Missle> ().SetTarget (enemy);
+			missle.GetComponent<Missle> ().SetTarget (enemy == sentry ? troop : sentry);
 		}
 		Play.Run (1);
 		Assert.False (sentry);
@@ -124,15 +125,19 @@ public class EnemyTests {
 		Assert.DoesNotContain ("SentryGun", J3.GetEnemyList ().ConvertAll (e => e.name));
 	}
 
+	// Between J3 and all three enemies.
+	static void Wall () {
+		Collider wall = new GameObject ("wall").AddComponent<Collider> ();
+		wall.transform.position = new Vector3 (0, 5, 3);
+		wall.size = new Vector3 (30, 10, 1);
+	}
+
 	[Fact]
 	public void NoFireThroughWallsOrUpAtJ3 () {
 		Play.Reset ();
 		Engine.sceneLoader = level => {
 			Scenes.Build (level);
-			if (level != 1) return;
-			Collider wall = new GameObject ("wall").AddComponent<Collider> ();
-			wall.transform.position = new Vector3 (0, 5, 3);
-			wall.size = new Vector3 (30, 10, 1);
+			if (level == 1) Wall ();
 		};
 		Scenes.Build (0);
 		Play.Click (60, 400);
@@ -154,6 +159,17 @@ public class EnemyTests {
 		GameObject drone = GameObject.Find ("eyeBot");
 		Assert.False (drone.animation.IsPlaying ("shoot"));
 		Assert.Empty (EnemyBullets (drone));
+
+		// A wall that comes between them once they shoot stops them too.
+		Play.StartGame ();
+		drone = GameObject.Find ("eyeBot");
+		GameObject troop = GameObject.Find ("mAssaultTroop");
+		Play.Run (90);
+		Assert.True (drone.animation.IsPlaying ("shoot") && troop.GetComponent<Animator> ().GetBool ("IsShoot"));
+		Wall ();
+		Play.Run (60);
+		Assert.Empty (EnemyBullets (drone));
+		Assert.Empty (EnemyBullets (troop.transform.Find ("AssaultGun 1").gameObject));
 	}
 
 	[Fact]

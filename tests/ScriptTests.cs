@@ -21,17 +21,17 @@ public class ScriptTests {
 		return go;
 	}
 
-	static cameraController Follower (string obstacleTag) {
+	static cameraController Follower (string obstacleTag, float yaw = 90, float wallX = -5, float wallZ = 0) {
 		Play.Reset ();
 		GameObject car = Thing ("car", Vector3.zero);
 		car.tag = "J3";
-		car.transform.rotation = Quaternion.Euler (0, 90, 0);
+		car.transform.rotation = Quaternion.Euler (0, yaw, 0);
 		cameraController follow = MainCamera (new Vector3 (0, 5, -10)).gameObject.AddComponent<cameraController> ();
 		follow.target = car.transform;
 		if (obstacleTag != null) {
-			GameObject wall = Thing ("wall", new Vector3 (-5, 0, 0));
+			GameObject wall = Thing ("wall", new Vector3 (wallX, 0, wallZ));
 			wall.tag = obstacleTag;
-			wall.AddComponent<Collider> ().size = new Vector3 (1, 20, 20);
+			wall.AddComponent<Collider> ().size = new Vector3 (1, 20, 1);
 		}
 		Play.Run (300);
 		return follow;
@@ -48,6 +48,9 @@ public class ScriptTests {
 	public void FollowCameraPulledInFrontOfObstaclesButNotTerrain () {
 		Assert.True (Follower ("Untagged").transform.position.x > -5);
 		Assert.True (Vector3.Distance (new Vector3 (-10, 5, 0), Follower ("terrain").transform.position) < 0.05f);
+		// The check reaches from the target back to the camera, whatever the camera's yaw.
+		Assert.True (Follower ("Untagged", 0, 0, -5).transform.position.z > -5);
+		Assert.True (Vector3.Distance (new Vector3 (-10, 5, 0), Follower ("Untagged", 90, -16, 0).transform.position) < 0.05f);
 	}
 
 	static MouseLook Looker (MouseLook.RotationAxes axes, int frames) {

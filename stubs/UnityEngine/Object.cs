@@ -123,6 +123,7 @@ namespace UnityEngine {
 		internal IEnumerator routine;
 		internal int frame;
 		internal float resumeAt;
+		internal string method;
 	}
 
 	public class WaitForSeconds {
@@ -142,8 +143,12 @@ namespace UnityEngine {
 
 		public Coroutine StartCoroutine (string methodName) {
 			MethodInfo m = Engine.FindMethod (GetType (), methodName, 0);
-			return StartCoroutine ((IEnumerator)m.Invoke (this, null));
+			Coroutine c = StartCoroutine ((IEnumerator)m.Invoke (this, null));
+			c.method = methodName;
+			return c;
 		}
+
+		public void StopCoroutine (string methodName) { coroutines.RemoveAll (c => c.method == methodName); }
 	}
 
 	public class Transform : Component {
