@@ -96,7 +96,6 @@ public class cameraController : MonoBehaviour
 
 		Vector3 tar1 = target.position;
 		Vector3 tar2 = ((target.position - transform.position).normalized);
-		float currentRot = transform.eulerAngles.y;
 
 		tar1 -= (distance * tar2);
 		Debug.DrawLine(target.position, tar1, Color.red);
