@@ -15,6 +15,6 @@ public class Button : MonoBehaviour {
 	IEnumerator PlayEffect(){
 		// The effect spawns 0.4 seconds after the click.
 		yield return new WaitForSeconds(0.4f);
-		Transform effect = Instantiate(effectToPlay, effectPos, Quaternion.identity) as Transform;
+		Instantiate(effectToPlay, effectPos, Quaternion.identity);
 	}
 }

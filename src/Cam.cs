@@ -32,7 +32,6 @@ public class Cam : MonoBehaviour
 	
 	public Cam ()
 	{
-		startPos = startPos;
 		startRot = Quaternion.Euler (0, 143.2f, 0);
 	}
 	
@@ -87,12 +86,8 @@ public class Cam : MonoBehaviour
 		// by 75 pixels at 960 by 600.
 		Rect newPosition = new Rect(0, 0, Screen.width/12, Screen.height/8);
 		bullet.pixelInset = newPosition;
-
-		Rect newPosition2 = new Rect(0, 0, Screen.width/12, Screen.height/8);
-		health.pixelInset = newPosition2;
-
-		Rect newPosition4 = new Rect(0, 0, Screen.width/12, Screen.height/8);
-		missle.pixelInset = newPosition4;
+		health.pixelInset = newPosition;
+		missle.pixelInset = newPosition;
 				
 		// Counters refresh only while playing and only while J3 exists, so they keep their last
 		// values after J3 is destroyed.

@@ -189,9 +189,8 @@ public class EyeBot : MonoBehaviour {
 	}
 	
 	void MakeCursor () {
-		GameObject tempLock = Instantiate(lockOn, GameObject.Find ("Camera").transform.position, GameObject.Find ("Camera").transform.rotation) as GameObject;
-		tempLock.GetComponent<LockOn> ().SetTarget(gameObject);
-		lockOnCursor = tempLock;
+		lockOnCursor = Instantiate(lockOn, GameObject.Find ("Camera").transform.position, GameObject.Find ("Camera").transform.rotation) as GameObject;
+		lockOnCursor.GetComponent<LockOn> ().SetTarget(gameObject);
 		isTarget = true;
 		hasLockOn = true;
 	}

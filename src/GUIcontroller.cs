@@ -31,21 +31,19 @@ public class GUIcontroller : MonoBehaviour {
 	/// Visibility is set again on every call, so turning these off elsewhere does not last.
 	/// </summary>
 	private void GamePlayIconVisibility(bool visible){
-		bullet.GetComponent<GUITexture>().enabled = visible;
-		health.GetComponent<GUITexture>().enabled = visible;
-		missle.GetComponent<GUITexture>().enabled = visible; 
-		textHealth.GetComponent<GUIText>().enabled = visible;
-		textAmmo.GetComponent<GUIText>().enabled = visible;
-		textMissleAmmo.GetComponent<GUIText>().enabled = visible;
+		bullet.enabled = visible;
+		health.enabled = visible;
+		missle.enabled = visible; 
+		textHealth.enabled = visible;
+		textAmmo.enabled = visible;
+		textMissleAmmo.enabled = visible;
 		// Integer division: at 1280x720 each icon is 106x90 pixels, because 1280/12 drops the
 		// fraction.
-		Rect bulletRect = new Rect(0f,0f, (Screen.width / 12), (Screen.height / 8));
+		Rect iconRect = new Rect(0f,0f, (Screen.width / 12), (Screen.height / 8));
 		// All three icons get the same size; each one's transform sets its screen position.
-		bullet.pixelInset = bulletRect;
-		Rect healthRect = new Rect(0f,0f, (Screen.width / 12), (Screen.height / 8));
-		health.pixelInset = healthRect;
-		Rect missleRect = new Rect(0f,0f, (Screen.width / 12), (Screen.height / 8));
-		missle.pixelInset = missleRect;
+		bullet.pixelInset = iconRect;
+		health.pixelInset = iconRect;
+		missle.pixelInset = iconRect;
 		
 		// Texts update only while J3 exists; otherwise they keep their last values.
 		if(GameObject.Find("J3") != null){

@@ -55,9 +55,7 @@ public class Missle : MonoBehaviour {
 	}
 	
 	Quaternion GetRandomStartRotation () {
-		int rando = Random.Range (0, RandomRotations.Length);
-		Quaternion homerOrientation = RandomRotations[rando];
-		return homerOrientation;
+		return RandomRotations[Random.Range (0, RandomRotations.Length)];
 	}
 	
 	void OnTriggerEnter (Collider other) {

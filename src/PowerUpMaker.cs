@@ -50,40 +50,40 @@ public class PowerUpMaker : MonoBehaviour {
 	/// Spawns only if the type is under its limit and the chosen slot is empty. Otherwise the
 	/// attempt is skipped and the timer still restarts.
 	/// </summary>
-	void CheckQueStatus (GameObject randomPowerup, int i2) {
+	void CheckQueStatus (GameObject randomPowerup, int locationIndex) {
 		
 		if (randomPowerup == misslePowerUp) {
 			if (jetPackQue < queLimit) {
 				// A collected pickup destroys itself, and Unity's overloaded null check then
 				// treats the destroyed entry as null, which frees the slot again.
-				if(locationsQue[i2] == null) {
+				if(locationsQue[locationIndex] == null) {
 					jetPackQue ++;
-					randomPowerup = GameObject.Instantiate(misslePowerUp, locations[i2].transform.position, locations[i2].transform.rotation) as GameObject;
-					locationsQue[i2] = randomPowerup;
+					randomPowerup = GameObject.Instantiate(misslePowerUp, locations[locationIndex].transform.position, locations[locationIndex].transform.rotation) as GameObject;
+					locationsQue[locationIndex] = randomPowerup;
 					randomPowerup.tag = "powerUpMissle";
-					randomPowerup.GetComponent<PowerUp> ().SetIndex (i2);
+					randomPowerup.GetComponent<PowerUp> ().SetIndex (locationIndex);
 				}
 			}
 		}
 		else if (randomPowerup == ammoPowerUp) {
 			if (ammoQue < queLimit) {
-				if (locationsQue[i2] == null) {
+				if (locationsQue[locationIndex] == null) {
 					ammoQue ++;
-					randomPowerup = GameObject.Instantiate(ammoPowerUp, locations[i2].transform.position, locations[i2].transform.rotation) as GameObject;
-					locationsQue[i2] = randomPowerup;
+					randomPowerup = GameObject.Instantiate(ammoPowerUp, locations[locationIndex].transform.position, locations[locationIndex].transform.rotation) as GameObject;
+					locationsQue[locationIndex] = randomPowerup;
 					randomPowerup.tag = "powerUpAmmo";
-					randomPowerup.GetComponent<PowerUp> ().SetIndex (i2);
+					randomPowerup.GetComponent<PowerUp> ().SetIndex (locationIndex);
 				}
 			}
 		}
 		else if (randomPowerup == healthPowerUp) {
 			if (healthQue < queLimit) {
-				if (locationsQue[i2] == null) {
+				if (locationsQue[locationIndex] == null) {
 					healthQue ++;
-					randomPowerup = GameObject.Instantiate(healthPowerUp, locations[i2].transform.position, locations[i2].transform.rotation) as GameObject;
-					locationsQue[i2] = randomPowerup;
+					randomPowerup = GameObject.Instantiate(healthPowerUp, locations[locationIndex].transform.position, locations[locationIndex].transform.rotation) as GameObject;
+					locationsQue[locationIndex] = randomPowerup;
 					randomPowerup.tag = "powerUpHealth";
-					randomPowerup.GetComponent<PowerUp> ().SetIndex (i2);
+					randomPowerup.GetComponent<PowerUp> ().SetIndex (locationIndex);
 				}
 			}
 		}
@@ -94,11 +94,10 @@ public class PowerUpMaker : MonoBehaviour {
 		if (spawnTimer < 0.0f) {
 			// The int version of Random.Range leaves out the max value, so these give 0..2 and
 			// 0..8, valid array indices.
-			int rando = Random.Range (0, powerUps.Length);
-			int rando2 = Random.Range (0, locations.Length);
+			int powerUpIndex = Random.Range (0, powerUps.Length);
+			int locationIndex = Random.Range (0, locations.Length);
 			
-			GameObject powerup = powerUps[rando];
-			CheckQueStatus (powerup, rando2);
+			CheckQueStatus (powerUps[powerUpIndex], locationIndex);
 			spawnTimer = timerLimit;
 		}
 	}

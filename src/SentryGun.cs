@@ -30,7 +30,6 @@ public class SentryGun : MonoBehaviour {
 
 
 	public SentryGun(){
-		hit = hit;
 		theSpeed = 2.0f;
 		health = 40;
 		currentNode = 1;
@@ -151,9 +150,8 @@ public class SentryGun : MonoBehaviour {
 		}
 	}
 	private void MakeCursor(){
-		GameObject cursor = Instantiate (lockOn, GameObject.Find ("Camera").transform.position, GameObject.Find ("Camera").transform.rotation) as GameObject;
-		cursor.GetComponent<LockOn>().SetTarget(this.gameObject);
-		this.lockOnCursor = cursor;
+		this.lockOnCursor = Instantiate (lockOn, GameObject.Find ("Camera").transform.position, GameObject.Find ("Camera").transform.rotation) as GameObject;
+		this.lockOnCursor.GetComponent<LockOn>().SetTarget(this.gameObject);
 		this.isTarget = true;
 		this.hasLockOn = true;
 	}

@@ -56,9 +56,8 @@ public class soldierController : MonoBehaviour
     void MakeCursor()
     {
         // The cursor is spawned at the camera, and LockOn is given this soldier to follow.
-        GameObject cursor = (GameObject)Instantiate(lockOn, GameObject.Find("Camera").transform.position, GameObject.Find("Camera").transform.rotation);
-        cursor.GetComponent<LockOn>().SetTarget(this.gameObject);
-        lockOnCursor = cursor;
+        lockOnCursor = (GameObject)Instantiate(lockOn, GameObject.Find("Camera").transform.position, GameObject.Find("Camera").transform.rotation);
+        lockOnCursor.GetComponent<LockOn>().SetTarget(this.gameObject);
         isTarget = true;
         hasLockOn = true;
     }
