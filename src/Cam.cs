@@ -58,7 +58,7 @@ public class Cam : MonoBehaviour
 		}
 	}
 	
-	void ControlsIconVIsibility(bool visible){
+	void ControlsIconVisibility(bool visible){
 		menuControls.enabled = visible;
 		Vector3 scale = new Vector3(-0.05f, -0.05f, 0);
 		menuControls.transform.localScale = scale;
@@ -130,7 +130,7 @@ public class Cam : MonoBehaviour
 		if (gameState == "mainMenu"){
 			//Show main menu//
 			MainMenuIconVisibility(true);
-			ControlsIconVIsibility(false);
+			ControlsIconVisibility(false);
 			
 			GamePlayIconVisibility(false);
 			WinCondition(false);
@@ -142,7 +142,7 @@ public class Cam : MonoBehaviour
 			if (Input.GetKey("escape")){
 				gameState="mainMenu";
 			}
-			ControlsIconVIsibility(true);
+			ControlsIconVisibility(true);
 			MainMenuIconVisibility(false);
 			
 			GamePlayIconVisibility(false);
@@ -154,7 +154,7 @@ public class Cam : MonoBehaviour
 			//Show main game//
 			GamePlayIconVisibility(true);
 			MainMenuIconVisibility(false);
-			ControlsIconVIsibility(false);
+			ControlsIconVisibility(false);
 			MakeSelection(false);
 			WinCondition(false);
 			if (Input.GetKey("escape")){
@@ -173,13 +173,13 @@ public class Cam : MonoBehaviour
 			cityAudio.audio.Stop();
 			GamePlayIconVisibility(false);
 			MainMenuIconVisibility(false);
-			ControlsIconVIsibility(false);
+			ControlsIconVisibility(false);
 			WinCondition(true);
 		}
 		else if (gameState == "victory"){
 			GamePlayIconVisibility(false);
 			MainMenuIconVisibility(false);
-			ControlsIconVIsibility(false);
+			ControlsIconVisibility(false);
 			WinCondition(true);
 		}
 

@@ -223,10 +223,10 @@ public class J3 : MonoBehaviour {
 				// One press spends 2 missiles and fires a pair, so with 1 missile left the count
 				// drops to -1 until RestrictValues sets it to 0.
 				missleAmmo -= 2;
-				GameObject rightMissle = (GameObject)Instantiate (missle, GameObject.Find ("missleSpawnL").transform.position, GameObject.Find ("missleSpawnL").transform.rotation);
-				GameObject leftMissle = (GameObject)Instantiate (missle, GameObject.Find ("missleSpawnR").transform.position, GameObject.Find ("missleSpawnR").transform.rotation);
-				rightMissle.GetComponent<Missle> ().SetTarget (enemys[currentTarget]);
+				GameObject leftMissle = (GameObject)Instantiate (missle, GameObject.Find ("missleSpawnL").transform.position, GameObject.Find ("missleSpawnL").transform.rotation);
+				GameObject rightMissle = (GameObject)Instantiate (missle, GameObject.Find ("missleSpawnR").transform.position, GameObject.Find ("missleSpawnR").transform.rotation);
 				leftMissle.GetComponent<Missle> ().SetTarget (enemys[currentTarget]);
+				rightMissle.GetComponent<Missle> ().SetTarget (enemys[currentTarget]);
 			}
 		}
 	}
@@ -260,7 +260,7 @@ public class J3 : MonoBehaviour {
 			ammo+= 100;
 		}
 		if (other.tag == "powerUpMissle") {
-			PowerUpMaker.jetPackQue --;
+			PowerUpMaker.missleQue --;
 			transform.Find ("j3EnemyLookPoint").audio.Play ();
 			missleAmmo+= 4;
 		}

@@ -23,12 +23,12 @@ public class LockOn : MonoBehaviour {
 			if (theTarget != null && theTarget.renderer.isVisible == true) {
 				// Aims at a point 3 units above the target so the cursor sits over the drone and
 				// not inside it.
-				Vector3 theFuture = new Vector3 (theTarget.transform.position.x, theTarget.transform.position.y + 3, theTarget.transform.position.z);
-				transform.LookAt (theFuture, transform.up);
+				Vector3 aimPoint = new Vector3 (theTarget.transform.position.x, theTarget.transform.position.y + 3, theTarget.transform.position.z);
+				transform.LookAt (aimPoint, transform.up);
 				transform.Rotate (0,0,rotateSpeed * Time.deltaTime);
 				transform.Translate(0,0,theSpeed * Time.deltaTime);
 				
-				float dist = Vector3.Distance (theFuture, transform.position);
+				float dist = Vector3.Distance (aimPoint, transform.position);
 				// The scale equals the remaining distance, so at 5 units the cursor is 5 units
 				// wide and it stops shrinking at 1.
 				Shrink (dist);
@@ -41,10 +41,10 @@ public class LockOn : MonoBehaviour {
 		// Once attached it snaps to the target every frame and faces the camera at a fixed scale
 		// of 1.
 		if(state == "attatch"){
-			Vector3 Player = new Vector3 (GameObject.Find ("Camera").transform.position.x, GameObject.Find ("Camera").transform.position.y + 3, GameObject.Find ("Camera").transform.position.z);
-			Vector3 TheTarget = new Vector3 (theTarget.transform.position.x, theTarget.transform.position.y + 3, theTarget.transform.position.z);
-			transform.LookAt (Player, transform.up);
-			transform.position = TheTarget;
+			Vector3 cameraPoint = new Vector3 (GameObject.Find ("Camera").transform.position.x, GameObject.Find ("Camera").transform.position.y + 3, GameObject.Find ("Camera").transform.position.z);
+			Vector3 targetPoint = new Vector3 (theTarget.transform.position.x, theTarget.transform.position.y + 3, theTarget.transform.position.z);
+			transform.LookAt (cameraPoint, transform.up);
+			transform.position = targetPoint;
 			transform.Rotate (0,0,rotateSpeed * Time.deltaTime);
 			Vector3 shrinkTo = new Vector3 (lockOnScale, lockOnScale, lockOnScale);
 			transform.localScale = shrinkTo;

@@ -9,11 +9,11 @@ public class MoveToCursor : MonoBehaviour {
 	void Update () 
 	{
 				// Needs a camera tagged MainCamera, or Camera.main is null.
-				Vector3 v3 = transform.position;		// 対象物の3次元座標を取得
-				Vector3 v1 = Camera.main.WorldToScreenPoint(v3);//3D座標から2D座標に変換
-				// Reusing v1.z keeps the object's depth; at 10 units away it stays 10 units away.
-				Vector3 v4 = new Vector3(Input.mousePosition.x, Input.mousePosition.y, v1.z);//スクリーン座標に変換
-				Vector3 v2 = Camera.main.ScreenToWorldPoint(v4);		//2D座標をワールド座標に変換
-				transform.position = v2;		//対象物の座標に代入
+				Vector3 objectPosition = transform.position;		// 対象物の3次元座標を取得
+				Vector3 screenPoint = Camera.main.WorldToScreenPoint(objectPosition);//3D座標から2D座標に変換
+				// Reusing screenPoint.z keeps the object's depth; at 10 units away it stays 10 units away.
+				Vector3 pointerPoint = new Vector3(Input.mousePosition.x, Input.mousePosition.y, screenPoint.z);//スクリーン座標に変換
+				Vector3 worldPoint = Camera.main.ScreenToWorldPoint(pointerPoint);		//2D座標をワールド座標に変換
+				transform.position = worldPoint;		//対象物の座標に代入
 	}
 }

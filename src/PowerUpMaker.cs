@@ -13,7 +13,7 @@ public class PowerUpMaker : MonoBehaviour {
 	/// Static counts of pickups in the level; J3 lowers them on pickup and they decide whether
 	/// another of that type may spawn.
 	/// </summary>
-	public static int jetPackQue; 
+	public static int missleQue; 
 	public static int ammoQue;
 	public static int healthQue;
 	
@@ -53,11 +53,11 @@ public class PowerUpMaker : MonoBehaviour {
 	void CheckQueStatus (GameObject randomPowerup, int locationIndex) {
 		
 		if (randomPowerup == misslePowerUp) {
-			if (jetPackQue < queLimit) {
+			if (missleQue < queLimit) {
 				// A collected pickup destroys itself, and Unity's overloaded null check then
 				// treats the destroyed entry as null, which frees the slot again.
 				if(locationsQue[locationIndex] == null) {
-					jetPackQue ++;
+					missleQue ++;
 					randomPowerup = GameObject.Instantiate(misslePowerUp, locations[locationIndex].transform.position, locations[locationIndex].transform.rotation) as GameObject;
 					locationsQue[locationIndex] = randomPowerup;
 					randomPowerup.tag = "powerUpMissle";

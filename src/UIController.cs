@@ -24,7 +24,7 @@ public class UIController : MonoBehaviour {
 	void Start ()
 	{
 		// Needs an object named "AdMobUIManager" with an AdMobUIManager component in this scene;
-		// if Find returns null, line 27 throws.
+		// if Find returns null, the next line throws.
 		adMobUIManagerObj = GameObject.Find("AdMobUIManager");
 		adMobUIManager = adMobUIManagerObj.GetComponent<AdMobUIManager>();
 	}

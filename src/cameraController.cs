@@ -84,8 +84,8 @@ public class cameraController : MonoBehaviour
 			Vector3 wantedPosition;
 			wantedPosition = target.position;
 			Quaternion currentRotation = Quaternion.Euler(0, currentRotationAngle, 0);
-			// Vector3.back equals -forward, so this is the same offset as line 211, but yaw and
-			// height are not damped.
+			// Vector3.back equals -forward, so this is the same offset as in the branch above, but
+			// yaw and height are not damped.
 			wantedPosition += currentRotation * Vector3.back * distance;
 			wantedPosition = new Vector3(wantedPosition.x, target.position.y + height, wantedPosition.z);
 			transform.position = Vector3.Lerp (transform.position, wantedPosition, Time.time);
@@ -94,21 +94,21 @@ public class cameraController : MonoBehaviour
 		// For obstruction check
 		// Figure out precise point on the car above which camera should be
 
-		Vector3 tar1 = target.position;
-		Vector3 tar2 = ((target.position - transform.position).normalized);
+		Vector3 lineEnd = target.position;
+		Vector3 towardTarget = ((target.position - transform.position).normalized);
 
-		tar1 -= (distance * tar2);
-		Debug.DrawLine(target.position, tar1, Color.red);
+		lineEnd -= (distance * towardTarget);
+		Debug.DrawLine(target.position, lineEnd, Color.red);
 
 		RaycastHit hit;
-		if( Physics.Linecast(target.position, tar1, out hit) )
+		if( Physics.Linecast(target.position, lineEnd, out hit) )
 		{
 			// hit something, find the tag of object hit
-			string tagg = hit.collider.gameObject.tag;
+			string hitTag = hit.collider.gameObject.tag;
 
 			// Hits tagged MainCamera or terrain are ignored; any other collider pulls the camera
 			// to the hit point.
-			if(!(tagg == "MainCamera" || tagg == "terrain"))
+			if(!(hitTag == "MainCamera" || hitTag == "terrain"))
 			{
 				// this camera may be blocked by a scene
 				transform.position = hit.point;

@@ -38,7 +38,7 @@ public class soldierController : MonoBehaviour
     {
         // Runs first so a hit that drops health below 1 sets "die" this frame, and the later steps
         // that check for "die" skip their work.
-        DestroyEyeBot();
+        DestroySoldier();
         PatrolArea();
         ShootAtJ3();
         AudioState();
@@ -334,7 +334,7 @@ public class soldierController : MonoBehaviour
     }
 
 
-    void DestroyEyeBot()
+    void DestroySoldier()
     {
         if (health < 1)
         {
@@ -358,4 +358,4 @@ public class soldierController : MonoBehaviour
             Destroy(this.gameObject, 1.5f);
         }
     }//END DESTROY
-}//END CLASDS
+}//END CLASS

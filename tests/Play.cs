@@ -17,7 +17,7 @@ public static class Play {
 		Cam.gameState = "mainMenu";
 		J3.GetEnemyList ().Clear ();
 		J3.SetCurrentTarget (0);
-		PowerUpMaker.jetPackQue = PowerUpMaker.ammoQue = PowerUpMaker.healthQue = 0;
+		PowerUpMaker.missleQue = PowerUpMaker.ammoQue = PowerUpMaker.healthQue = 0;
 		log = new StringWriter ();
 		System.Console.SetError (log);
 	}

@@ -102,7 +102,7 @@ public class PlayerTests {
 		Play.Run (601);
 		PowerUp pickup = Assert.Single (Engine.All<PowerUp> ());
 		Assert.Contains (pickup.transform.position.x, new float[] { -8, -6, -4, -2, 0, 2, 4, 6, 8 });
-		Assert.Equal (1, PowerUpMaker.jetPackQue + PowerUpMaker.ammoQue + PowerUpMaker.healthQue);
+		Assert.Equal (1, PowerUpMaker.missleQue + PowerUpMaker.ammoQue + PowerUpMaker.healthQue);
 		Quaternion turned = pickup.transform.rotation;
 		Input.Press ("mouse 1");
 		Play.Run (1);
@@ -110,7 +110,7 @@ public class PlayerTests {
 		j3.transform.position = pickup.transform.position;
 		Play.Run (2);
 		Assert.False (pickup);
-		Assert.Equal (0, PowerUpMaker.jetPackQue + PowerUpMaker.ammoQue + PowerUpMaker.healthQue);
+		Assert.Equal (0, PowerUpMaker.missleQue + PowerUpMaker.ammoQue + PowerUpMaker.healthQue);
 		Assert.Equal (new[] { 200, 200, 10 }, new[] { Play.Hero.GetHealth (), Play.Hero.GetAmmo (), Play.Hero.GetMissleAmmo () });
 	}
 
@@ -145,7 +145,7 @@ public class PlayerTests {
 		Touch ("powerUpAmmo");
 		Touch ("powerUpMissle");
 		Assert.Equal (new[] { 200, 200, 10 }, new[] { Play.Hero.GetHealth (), Play.Hero.GetAmmo (), Play.Hero.GetMissleAmmo () });
-		Assert.Equal (-3, PowerUpMaker.healthQue + PowerUpMaker.ammoQue + PowerUpMaker.jetPackQue);
+		Assert.Equal (-3, PowerUpMaker.healthQue + PowerUpMaker.ammoQue + PowerUpMaker.missleQue);
 		for (int i = 0; i < 6; i++) {
 			Input.Press ("mouse 1");
 			Play.Run (1);
