@@ -35,8 +35,6 @@ public class AdsController : MonoBehaviour {
 			adMobUIManager.OnGameAd();
 			Cam.gameState = "victory";
 			Application.LoadLevel(2);
-		}else{
-			
 		}
 	}
 }
